@@ -1201,7 +1201,7 @@ public class Enemy : MonoBehaviour
             // No enemy left with the "Gangsters" tag means this kill cleared the wave.
             if (gangsters.Length == 0)
             {
-                if (Data.MoShi == Data.Mode.普通)
+                if (Data.MoShi == Data.Mode.Level)
                 {
                     //杀死的人数和爆头数达到关卡要求，就游戏过关
                     if (Data.JiShaShu >= UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].EnemyNums

@@ -165,7 +165,7 @@ public class UIGameIn : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (Data.MoShi == Data.Mode.Duel && !UIGameOver._instance.GameOverUI.activeSelf) {	//生命模式
+		if (Data.MoShi == Data.Mode.Level && !UIGameOver._instance.GameOverUI.activeSelf) {	//生命模式
 			if (TimeCount > 0) {
 				UseTimeToOverGame ();
 			}
@@ -184,7 +184,7 @@ public class UIGameIn : MonoBehaviour
 			}
 		} else {		
 			if (CameraFovSlider.gameObject.active) {
-				if (Data.MoShi == Data.Mode.Duel) {
+				if (Data.MoShi == Data.Mode.Level) {
 					int gunNum = 0;
 					// CurrentSelectLevel is 1-based, so it is shifted down by one to index
 					// gameLevelDates.
@@ -286,7 +286,7 @@ public class UIGameIn : MonoBehaviour
 		} else if ("SwitchBtn".Equals (btnname)) {
 			// Switching has a one-second cooldown and is blocked after game over.
 			if ((Time.time - switchWeaponTime > 1) && !Player.isGameOver) {
-				if (Data.MoShi == Data.Mode.Duel) {
+				if (Data.MoShi == Data.Mode.Level) {
 					levelData = UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1];
 					if (gunsBtnOFFAndON) {
 						SwitchBtn.SetActive (false);
@@ -299,7 +299,7 @@ public class UIGameIn : MonoBehaviour
 				// DangQianJuJiQiang. From 9–10 the switch goes to 12, falling back to the other
 				// gun if 12 is not allowed.
 				if (Data.ShiYongQiang <= 10 && Data.ShiYongQiang >= 9) {
-					if (Data.MoShi == Data.Mode.Duel) {
+					if (Data.MoShi == Data.Mode.Level) {
 						if (levelData.guns [0] == 1) {
 							Messenger<int>.Broadcast ("switchWeapon", 12);
 						} else if (levelData.guns [0] == 0 && levelData.guns [1] == 1) {
@@ -309,7 +309,7 @@ public class UIGameIn : MonoBehaviour
 						Messenger<int>.Broadcast ("switchWeapon", 12);
 					}
 				} else if (Data.ShiYongQiang >= 0 && Data.ShiYongQiang <= 8) {
-					if (Data.MoShi == Data.Mode.Duel) {
+					if (Data.MoShi == Data.Mode.Level) {
 						if (levelData.guns [2] == 1) {
 							Messenger<int>.Broadcast ("switchWeapon", Data.DangQianJuJiQiang);
 						} else if (levelData.guns [2] == 0 && levelData.guns [0] == 1) {
@@ -319,7 +319,7 @@ public class UIGameIn : MonoBehaviour
 						Messenger<int>.Broadcast ("switchWeapon", Data.DangQianJuJiQiang);
 					}
 				} else if (Data.ShiYongQiang == 12) {
-					if (Data.MoShi == Data.Mode.Duel) {
+					if (Data.MoShi == Data.Mode.Level) {
 						if (levelData.guns [1] == 1) {
 							Messenger<int>.Broadcast ("switchWeapon", Data.DangQianJiQiang);
 						} else if (levelData.guns [1] == 0 && levelData.guns [2] == 1) {
@@ -330,7 +330,7 @@ public class UIGameIn : MonoBehaviour
 						Messenger<int>.Broadcast ("switchWeapon", Data.DangQianJiQiang);
 					}
 				} else {
-					if (Data.MoShi == Data.Mode.Duel) {
+					if (Data.MoShi == Data.Mode.Level) {
 						if (levelData.guns [1] == 1) {
 							Messenger<int>.Broadcast ("switchWeapon", Data.DangQianJiQiang);
 						} else if (levelData.guns [1] == 0 && levelData.guns [2] == 1) {
@@ -578,7 +578,7 @@ public class UIGameIn : MonoBehaviour
 			// Elapsed seconds are truncated. TimeCount feeds the game-over checks in Update.
 			time = (int)(Time.time - playGameTime);
 			TimeCount = time;
-			if (Data.MoShi == Data.Mode.Duel && UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times > 0) {	//倒计时显示
+			if (Data.MoShi == Data.Mode.Level && UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times > 0) {	//倒计时显示
 				CountDown = (int)(UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times);
 				int CountDownTime = CountDown - time;
 				// i starts at 10 and drops by one after each beep, so each of the last ten seconds

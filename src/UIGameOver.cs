@@ -112,13 +112,13 @@ public class UIGameOver : MonoBehaviour
                 NextBtnObj.SetActive(true);
 
                 // CurrentLevel holds the highest unlocked level minus one. Example: stored 4 means
-                // levels 1 to 5 are open. Clearing level 5 (5 >= 5) stores 6, which opens level 7.
+                // levels 1 to 5 are open. Clearing level 5 (5 >= 5) stores 5, which opens level 6.
                 int tempI = PlayerPrefs.GetInt("CurrentLevel", 0) + 1;
 
                 // Replaying a level below the unlock edge leaves progress unchanged.
                 if (UIMenuBase.CurrentSelectLevel >= tempI)
                 {
-                    PlayerPrefs.SetInt("CurrentLevel", tempI + 1);
+                    PlayerPrefs.SetInt("CurrentLevel", tempI);
                 }
             }
         }

@@ -302,9 +302,8 @@ public class UIMenuBase : MonoBehaviour
         {
             if (CurrentSelectLevel == -1)
             {
-                // Fallback uses the stored value, not +1. With 0 stored, the next line reads index
-                // -1.
-                CurrentSelectLevel = PlayerPrefs.GetInt("CurrentLevel", 0);
+                // Falls back to the highest unlocked level, as SelectLevelSelect does.
+                CurrentSelectLevel = PlayerPrefs.GetInt("CurrentLevel", 0) + 1;
             }
             mapId = _instance.gameLevelDates[CurrentSelectLevel - 1].MapId;
         }
@@ -483,8 +482,8 @@ public class UIMenuBase : MonoBehaviour
 
     public void OnIntelligent()
     {
-        // The slider value is not read here; the model default is always applied.
-        Data.DiRenZhiLi = challangeModel.DefaultEnemyIntelligence;
+        // The inverse of ShowMenuBase(GAME_MAP): whole hundredths of the slider, from 1 up.
+        Data.DiRenZhiLi = 1f + (int)(IntelligentSlider.sliderValue * 100);
 
         IntelligentText.text = "Terrorist Intelligent:          [00ff00]" + Data.DiRenZhiLi + "[-]";
     }
