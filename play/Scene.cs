@@ -148,9 +148,9 @@ public static class Scene
         NGUIDrag3D drag = view.GetComponent<NGUIDrag3D>();
         drag.target = guns.CenterObj;
         drag.dragScale = new Vector2(0.5f, 0.5f);
-        GameObject full = Button("FullScreenBtn", panel, preview, "FullScreenModelCtrl");
-        full.AddComponent<UIButtonMessage>().target = preview;
-        full.GetComponent<UIButtonMessage>().functionName = "FullScreenModel";
+        UIButtonMessage full = Button("FullScreenBtn", panel, preview, "FullScreenModelCtrl").AddComponent<UIButtonMessage>();
+        full.target = preview;
+        full.functionName = "FullScreenModel";
 
         GameObject uiCamera = Obj("UICamera", null, typeof(Camera));
         uiCamera.transform.position = new Vector3(0, 0, -10);
@@ -269,7 +269,6 @@ public static class Scene
         stick.JoyStickImg = GuiTexture("JoystickKnob", stick.gameObject, 64, false);
         stick.JoystickS = stick.JoyStickImg.gameObject.AddComponent<Joystick>();
         stick.JoystickS.JoystickBg = stick.JoystickBgImg;
-        GameController.instance = null;
         GameObject sight = GuiTexture("SniperSight", gui, 480, false).gameObject;
         sight.AddComponent<ScaleGUI>();
         GameObject controller = Obj("GameController", null, typeof(GameController));
@@ -439,7 +438,11 @@ public static class Scene
     static GameObject Obj(string name, GameObject parent, params Type[] types)
     {
         GameObject go = new GameObject(name, types);
-        if (parent != null) go.transform.parent = parent.transform;
+        if (parent != null)
+        {
+            go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
+        }
         return go;
     }
 

@@ -329,9 +329,9 @@ public class UIMenuBase : MonoBehaviour
         }
         else if ("SettingsBtn".Equals(btnname))
         {
-            // This is the inverse of OnSensitivity: it takes off the 0.03 floor and rounds down to
+            // This is the inverse of OnSensitivity: it takes off the 0.03 floor and rounds to
             // hundredths.
-            SensitivitySlider.sliderValue = (int)((Data.LingMinDu-0.03f) * 100) * 0.01f;
+            SensitivitySlider.sliderValue = Mathf.RoundToInt((Data.LingMinDu-0.03f) * 100) * 0.01f;
 
             ShowMenuBase(Data.GState.GAME_SETTING);
         }
