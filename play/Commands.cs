@@ -105,6 +105,7 @@ public static class Commands
             else if (sprite != null) Console.WriteLine("  " + name + " (" + sprite.spriteName + ")");
             else if (slider != null) Console.WriteLine("  " + name + " = " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
             else if (button) Console.WriteLine("  " + name);
+            else if (go.GetComponent<GUITexture>() != null) Console.WriteLine("  " + name + " (texture)");
         }
         Camera cam = Camera.main;
         foreach (GameObject e in GameObject.FindGameObjectsWithTag("Gangsters"))

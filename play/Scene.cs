@@ -65,13 +65,13 @@ public static class Scene
         mb.CustomSetShow = Panel("CustomSetShow", mb.SelectLevelUI, true);
         Buttons(mb.CustomSetShow, "TAdd", "TReduce");
         mb.EnemyCountText = Label("EnemyCount", mb.CustomSetShow);
-        mb.IntelligentSlider = Slider("IntelligentSlider", mb.CustomSetShow, 0, menuBase, "OnIntelligent");
+        mb.IntelligentSlider = Slider("IntelligentSlider", mb.CustomSetShow, 0.14f, menuBase, "OnIntelligent");
         mb.IntelligentText = Label("IntelligentText", mb.CustomSetShow);
 
         // 设置
         mb.MusicToggle = Button("MusicToggle", mb.SettingUI, menuBase, "MusicToggleClick").AddComponent<UISprite>();
         mb.SoundToggle = Button("SoundToggle", mb.SettingUI, menuBase, "SoundToggleClick").AddComponent<UISprite>();
-        mb.SensitivitySlider = Slider("SensitivitySlider", mb.SettingUI, 0, menuBase, "OnSensitivity");
+        mb.SensitivitySlider = Slider("SensitivitySlider", mb.SettingUI, 0.47f, menuBase, "OnSensitivity");
         mb.SensitivityVauleText = Label("SensitivityText", mb.SettingUI);
 
         // 商店：免费金币
