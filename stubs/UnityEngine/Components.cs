@@ -16,8 +16,6 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public float orthographicSize = 5f;
 
-        public float fieldOfView { get { return fov; } set { fov = value; } }
-
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
@@ -79,7 +77,6 @@ namespace UnityEngine
                 own = true;
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; own = true; }
         }
     }
 
@@ -112,7 +109,6 @@ namespace UnityEngine
     public class GUITexture : Behaviour
     {
         public Rect pixelInset;
-        public Texture texture;
     }
 
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }
@@ -167,7 +163,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public AnimationClip clip;
         public float length { get { return clip.length; } }
     }
@@ -189,7 +184,7 @@ namespace UnityEngine
             get
             {
                 AnimationClip c = clips.FirstOrDefault(x => x.name == name);
-                return c == null ? null : new AnimationState { name = name, clip = c };
+                return c == null ? null : new AnimationState { clip = c };
             }
         }
 
@@ -199,8 +194,6 @@ namespace UnityEngine
             playing = name;
             return true;
         }
-        public void CrossFade(string name) { Play(name); }
-        public bool IsPlaying(string name) { return playing == name; }
     }
 
     public class Collider : Component { }
@@ -247,18 +240,9 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = -5;
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-        {
-            return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
         }
 
         /// <summary>The nearest box collider of an active object on the mask.</summary>
@@ -296,7 +280,7 @@ namespace UnityEngine
         Vector3 target;
         bool moving;
 
-        public Vector3 destination { get { return target; } set { SetDestination(value); } }
+        public Vector3 destination { get { return target; } }
 
         public bool SetDestination(Vector3 point)
         {
@@ -359,8 +343,6 @@ namespace UnityEngine
         {
             File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
         }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteAll()
         {
