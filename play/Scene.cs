@@ -44,7 +44,11 @@ public static class Scene
         mb.MapSkybox = new Material { name = "MapSkybox" };
         mb.ModeDescText = Label("ModeDesc", mb.SelectLevelUI);
         mb.MapPositions = new UISprite[4];
-        for (int i = 0; i < 4; i++) mb.MapPositions[i] = Button("Map" + (i + 1) + "Btn", mb.SelectLevelUI).AddComponent<UISprite>();
+        for (int i = 0; i < 4; i++)
+        {
+            mb.MapPositions[i] = Button("Map" + (i + 1) + "Btn", mb.SelectLevelUI).AddComponent<UISprite>();
+            mb.MapPositions[i].spriteName = "map" + (i + 1);
+        }
         mb.MapSelectedIcon = Sprite("MapMarker", mb.SelectLevelUI, "selected").gameObject;
         GameObject levelShow = Panel("LevelShow", mb.SelectLevelUI, true);
         mb.LevelShow = levelShow.transform;
