@@ -67,6 +67,8 @@ public static class Commands
         return go;
     }
 
+    static string Text(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", v.x, v.y, v.z); }
+
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     /// <summary>
@@ -106,6 +108,13 @@ public static class Commands
             else if (slider != null) Console.WriteLine("  " + name + " = " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
             else if (button) Console.WriteLine("  " + name);
             else if (go.GetComponent<GUITexture>() != null) Console.WriteLine("  " + name + " (texture)");
+        }
+        GameObject gun = Show3dGunsCtrl.instance == null ? null : Show3dGunsCtrl.instance.Guns.FirstOrDefault(g => g.activeInHierarchy);
+        if (gun != null)
+        {
+            Transform gunCamera = Show3dGunsCtrl.instance.gun3dCameraCtrl.transform;
+            Console.WriteLine("  preview " + gun.name + ": turned " + Text(Show3dGunsCtrl.instance.CenterObj.localEulerAngles) +
+                ", camera at " + Text(gunCamera.localPosition) + " " + Text(gunCamera.localEulerAngles));
         }
         Camera cam = Camera.main;
         foreach (GameObject e in GameObject.FindGameObjectsWithTag("Gangsters"))

@@ -139,6 +139,8 @@ public static class Scene
         CameraController orbit = gunCamera.GetComponent<CameraController>();
         orbit.target = guns.CenterObj;
         orbit.distance = orbit.targetDistance = 3;
+        // The camera stands where the orbit puts it at rest: 3 behind the gun, looking at it.
+        gunCamera.transform.localPosition = new Vector3(0, 0, -orbit.distance);
         orbit.minDistance = 1.5f;
         orbit.maxDistance = 6;
         orbit.cursorSpeed = new Vector3(1, 1, 1);

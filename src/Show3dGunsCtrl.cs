@@ -17,6 +17,7 @@ public class Show3dGunsCtrl : MonoBehaviour
 	private Vector3 targetAngle;
 
 	private bool isFullProgress;
+	private float fullProgress;
 
 	private float Distance;
 	public static Show3dGunsCtrl instance;
@@ -37,11 +38,28 @@ public class Show3dGunsCtrl : MonoBehaviour
 		foreach (var item in Guns) {
 			item.SetActive (false);
 		}
+
+		// The camera starts where the scene places it; full screen brings it half way in toward
+		// CenterObj, on the same line.
+		OriginalPostion = gun3dCameraCtrl.transform.localPosition;
+		FullScreenPostion = Vector3.Lerp (CenterObj.localPosition, OriginalPostion, 0.5f);
 	}
 
 	// Update is called once per frame
 	void Update ()
 	{
+		// The camera moves from the start pose to the target pose in half a second, then the next
+		// click may start another move.
+		if (isFullProgress) {
+			fullProgress = Mathf.Clamp01 (fullProgress + Time.deltaTime * 2);
+			gun3dCameraCtrl.transform.localPosition = Vector3.Lerp (startPostion, targetPostion, fullProgress);
+			gun3dCameraCtrl.transform.localEulerAngles = new Vector3 (Mathf.LerpAngle (startAngle.x, targetAngle.x, fullProgress),
+				Mathf.LerpAngle (startAngle.y, targetAngle.y, fullProgress), Mathf.LerpAngle (startAngle.z, targetAngle.z, fullProgress));
+			if (fullProgress >= 1) {
+				fullProgress = 0;
+				isFullProgress = false;
+			}
+		}
 	}
 
 	public void ShowGunByName (string name)
@@ -68,8 +86,8 @@ public class Show3dGunsCtrl : MonoBehaviour
 
 	public void FullScreenModel ()
 	{
-		// Only records start and target poses once; the flag is never cleared in this class, so
-		// later calls do nothing.
+		// Records the start and target poses; a call while the camera is still moving does
+		// nothing.
 		if (isFullProgress == true)
 			return;
 		isFullProgress = true;

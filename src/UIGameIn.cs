@@ -184,12 +184,12 @@ public class UIGameIn : MonoBehaviour
 			}
 		} else {		
 			if (CameraFovSlider.gameObject.active) {
+				CameraFovSlider.gameObject.SetActive (false);
 				if (Data.MoShi == Data.Mode.Level) {
 					int gunNum = 0;
 					// CurrentSelectLevel is 1-based, so it is shifted down by one to index
 					// gameLevelDates.
 					levelData = UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1];
-					CameraFovSlider.gameObject.SetActive (false);
 					for (int i = 0; i < levelData.guns.Length; i++) {
 						if (levelData.guns [i] == 1) {
 							gunNum++;
@@ -512,6 +512,7 @@ public class UIGameIn : MonoBehaviour
 			}
 		} else {
 			GameInUI.SetActive (false);
+			StopCoroutine ("ShowGameTime");
 		}
 
 	}
@@ -561,7 +562,7 @@ public class UIGameIn : MonoBehaviour
 
 	/// <summary>
 	/// The coroutine is started by name so StopCoroutine can find it. Restarting it resets the
-	/// elapsed time to zero.
+	/// elapsed time to zero; the results and the pause menu's Menu stop it.
 	/// </summary>
 	public void StartShowTime ()
 	{

@@ -109,7 +109,8 @@ public class UIGameOver : MonoBehaviour
             }
             else 
             {
-                NextBtnObj.SetActive(true);
+                // Next only while there is a next level.
+                NextBtnObj.SetActive(UIMenuBase.CurrentSelectLevel < UIMenuBase._instance.gameLevelDates.Length);
 
                 // CurrentLevel holds the highest unlocked level minus one. Example: stored 4 means
                 // levels 1 to 5 are open. Clearing level 5 (5 >= 5) stores 5, which opens level 6.
@@ -162,6 +163,9 @@ public class UIGameOver : MonoBehaviour
 
         UIGameIn.instance.MiniMap.SetActive(false);
 
+        // The game is over, so its clock stops.
+        UIGameIn.instance.StopCoroutine("ShowGameTime");
+
         // Builds the results 0.5 seconds later rather than at once.
         Invoke("ShowGameOverDelay", 0.5f);
     }
@@ -184,7 +188,7 @@ public class UIGameOver : MonoBehaviour
         else if ("NextBtn".Equals(btnStr))
         {
             // Level numbers start at 1 and gameLevelDates starts at 0, so the next level N reads
-            // entry N-1. The last level has no next entry.
+            // entry N-1. After the last level Next is not offered.
             UIMenuBase.CurrentSelectLevel += 1;
             GameOverUI.SetActive(false);
             int mapId = UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].MapId;

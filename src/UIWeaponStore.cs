@@ -63,7 +63,7 @@ public class UIWeaponStore : MonoBehaviour
             SelectedIcon.SetActive(false);
         }
 
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < WeaponObjects.Length; i++)
         {
             int id = i;
 

@@ -106,6 +106,7 @@ public class JobTests
     {
         using Session s = new Session();
         s.Do("click ShopBtn", "click WeaponsBtn", "click WeaponW2");
+        Assert.False(Shows("WeaponLock12"));
         Assert.Equal("1500", Label("UnlockPrice"));
         Assert.True(Find("Gun1Model").activeSelf);
         s.Do("click UnlockBtn");
@@ -120,10 +121,15 @@ public class JobTests
         Assert.Equal(400, Data.JinBiShu);
         Assert.Contains("RiseSdk: ShowRewardAd(5)", s.Do("click WeaponW1", "click UnlockBtn"));
         Assert.False(Shows("WeaponLock1"));
-        Vector3 turned = Find("GunCenter").transform.localEulerAngles;
-        s.Do("drag GunPreview 40 0", "click FullScreenBtn");
-        Assert.NotEqual(turned, Find("GunCenter").transform.localEulerAngles);
-        Assert.False(Find("GunCamera").GetComponent<CameraController>().enabled);
+        Transform center = Find("GunCenter").transform, gunCamera = Find("GunCamera").transform;
+        Vector3 turned = center.localEulerAngles, original = gunCamera.localPosition;
+        s.Do("drag GunPreview 40 0", "click FullScreenBtn", "wait 1");
+        Assert.NotEqual(turned, center.localEulerAngles);
+        Assert.False(gunCamera.GetComponent<CameraController>().enabled);
+        Assert.True(Vector3.Distance(gunCamera.localPosition, center.localPosition) < Vector3.Distance(original, center.localPosition) - 1);
+        s.Do("click FullScreenBtn", "wait 1");
+        Assert.True(gunCamera.GetComponent<CameraController>().enabled);
+        Assert.Equal(original, gunCamera.localPosition);
         s.Dispose();
         using Session restart = new Session(fresh: false);
         Assert.True(Data.YiYouQiang[0] && Data.YiYouQiang[1]);
@@ -203,6 +209,13 @@ public class JobTests
         s.Do("click SlightBtn", "wait 0.1");
         Assert.False(Shows("SniperSight"));
         Assert.Equal(60, Camera.main.fov);
+        s.Dispose();
+
+        using Session challenge = new Session();
+        challenge.Do("click PlayBtn", "click ChallangeModeBtn", "wait 1.2", "click SwitchBtn", "wait 1.1", "click SwitchBtn", "click SlightBtn", "wait 0.1");
+        Assert.True(Shows("CameraFovSlider"));
+        challenge.Do("click SlightBtn", "wait 0.1");
+        Assert.False(Shows("CameraFovSlider"));
     }
 
     [Fact]
@@ -364,11 +377,24 @@ public class JobTests
         Assert.Equal("48", Label("ResultCoins"));
         Assert.True(Shows("NextBtn"));
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+        // The game is over, so its clock no longer counts down.
+        Assert.DoesNotContain("countdown_beep", s.Do("wait 120"));
         s.Do("click NextBtn", "wait 0.1");
         Assert.Equal(2, UIMenuBase.CurrentSelectLevel);
         Assert.Equal("4", Label("BriefKills"));
         s.Do("click okBtn", "click PauseBtn", "wait 0.6", "click Menu");
         Assert.Equal(Data.GState.GAME_SELECTMAP, Data.YouxiZhuangTai);
+        s.Dispose();
+
+        using Session last = new Session();
+        PlayerPrefs.SetInt("CurrentLevel", 49);
+        last.StartLevel(50);
+        last.Do("wait 4.5", "send _Player ApplyDamage -100000");
+        last.KillAll(head: true);
+        last.Do("wait 1");
+        Assert.True(Shows("Win"));
+        Assert.False(Shows("NextBtn"));
+        Assert.True(Shows("ShopBtn"));
     }
 
     [Fact]
@@ -388,6 +414,8 @@ public class JobTests
         Assert.Empty(Enemies());
         Assert.True(Shows("LevelModeBtn"));
         Assert.False(Shows("GameInUI"));
+        Assert.DoesNotContain("countdown_beep", s.Do("wait 120"));
+        Assert.False(Shows("Fail"));
     }
 
     [Fact]
