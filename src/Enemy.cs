@@ -315,6 +315,11 @@ public class Enemy : MonoBehaviour
         {
              if ((gState == EnemyState.Idle || gState == EnemyState.ReadyFight))
              {
+                // ReadyFight still holds the hide slot it waited in.
+                if (gState == EnemyState.ReadyFight)
+                {
+                    hasHideGCount--;
+                }
                 gState = EnemyState.Fighting;
                 hasFightingGCount++;
              }
@@ -1105,6 +1110,20 @@ public class Enemy : MonoBehaviour
         {
             if (gState != EnemyState.Fighting)
             {
+                // A hit enemy joins the fight as DoAi's roles do: it frees its hide or walk slot
+                // and takes a fighting slot, which Reload and FindingPlayer hold already.
+                if (gState == EnemyState.Hide || gState == EnemyState.ReadyFight)
+                {
+                    hasHideGCount--;
+                }
+                else if (gState == EnemyState.RandomWalk)
+                {
+                    hasRandomWalkGCount--;
+                }
+                if (gState != EnemyState.Reload && gState != EnemyState.FindingPlayer)
+                {
+                    hasFightingGCount++;
+                }
                 gState = EnemyState.Fighting;
             }
             

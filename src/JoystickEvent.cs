@@ -9,6 +9,7 @@ public class JoystickEvent : MonoBehaviour {
     public static float YAngle;
 	private Vector2 startPosition;
 	private bool isFingerMove = true;
+	private int joystickFingerId = -1;
 	private Vector3 rotateAngle;
 	
 	private float xScale;
@@ -36,10 +37,12 @@ public class JoystickEvent : MonoBehaviour {
         {
             Touch touch = Input.GetTouch(i);
 
-            // A touch in the bottom-left zone re-centres both joystick images on the finger.
-            if (touch.position.x <= JoyStickXMax)
+            // A touch in the bottom-left zone re-centres both joystick images on the finger; that
+            // finger's end hides them wherever it is lifted or canceled.
+            bool joystickEnds = touch.fingerId == joystickFingerId && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled);
+            if (touch.position.x <= JoyStickXMax || joystickEnds)
             {
-                if (touch.position.y <= yMaxV)
+                if (touch.position.y <= yMaxV || joystickEnds)
                 {
 
                     if (touch.phase == TouchPhase.Began)
@@ -58,12 +61,14 @@ public class JoystickEvent : MonoBehaviour {
                         JoystickS.JoystickAdjust();
                         JoystickBgImg.gameObject.SetActive(true);
                         JoyStickImg.gameObject.SetActive(true);
+                        joystickFingerId = touch.fingerId;
                     }
-                    else if (touch.phase == TouchPhase.Ended)
+                    else if (joystickEnds)
                     {
                         JoystickBgImg.gameObject.SetActive(false);
                         JoyStickImg.gameObject.SetActive(false);
                         JoystickS.ResetJoystick();
+                        joystickFingerId = -1;
                     }
                     
                 }
@@ -107,7 +112,7 @@ public class JoystickEvent : MonoBehaviour {
 	
 	void FingerGestures_OnFingerMove(DragGesture gesture)
 	{
-		if(!GameController.playerController||Data.YouxiZhuangTai!=Data.GState.GAME_PLAY){
+		if(!GameController.playerController||Data.YouxiZhuangTai!=Data.GState.GAME_PLAY||!isFingerMove){
 			return;
 		}
 		

@@ -38,6 +38,7 @@ public class UIGameIn : MonoBehaviour
 	private float startCameraFovV;//视野滑动条的上次取值
 	private Player player;
 	private float timeTemp;
+	private int timeTempFrame = -1;
 	private float switchWeaponTime;//切换武器的时间
 	private float playGameTime;//当前游戏共花费的时间；
 	public static UIGameIn instance;
@@ -220,10 +221,11 @@ public class UIGameIn : MonoBehaviour
 	public void SpriteColorBlink (UISprite ss, int count)
 	{
 		// Blinks only when count is zero or below. timeTemp is shared by every sprite passed in,
-		// so they all toggle on one 0.5 s beat.
+		// and each one passed in the frame of a toggle toggles too, so they keep one 0.5 s beat.
 		if (count <= 0) {
-			if (Time.time - timeTemp > 0.5f) {
+			if (Time.time - timeTemp > 0.5f || Time.frameCount == timeTempFrame) {
 				timeTemp = Time.time;
+				timeTempFrame = Time.frameCount;
 				if (ss.color == Color.white) {
 					ss.color = Color.red;
 				} else {

@@ -18,11 +18,11 @@ public class UIGameInMsg : MonoBehaviour {
 	private Vector3 startWavePos;
 	
 	/// <summary>
-	/// Speeds are scaled from a 800x480 layout, so at 960 pixels high the message rises 200 units
-	/// per second.
+	/// Speeds are scaled from a 800x480 layout in Start, so at 960 pixels high the message rises
+	/// 200 units per second.
 	/// </summary>
-	private Vector3 moveVec3 = new Vector3(0,100*Screen.height/480f,0);
-	private Vector3 moveWave = new Vector3(480*Screen.width/800f,0,0);
+	private Vector3 moveVec3;
+	private Vector3 moveWave;
 	
 	// Use this for initialization
 	void Start () {
@@ -32,6 +32,9 @@ public class UIGameInMsg : MonoBehaviour {
 		
 		startMsgPos = EMsgText.transform.position;
 		startWavePos = WaveText.transform.position;
+		
+		moveVec3 = new Vector3(0,100*Screen.height/480f,0);
+		moveWave = new Vector3(480*Screen.width/800f,0,0);
 	}
 	
 	// Update is called once per frame
@@ -129,8 +132,8 @@ public class UIGameInMsg : MonoBehaviour {
 		
 		WaveText.gameObject.SetActive(true);
 		
-		// Each call schedules its own color-flip chain, so calling again while a wave is showing
-		// adds a second chain and the flashing doubles.
+		// A chain still scheduled from an earlier tip is dropped, so one chain flips the colour.
+		CancelInvoke("ChangeWaveColor");
 		Invoke("ChangeWaveColor",0.3f);
 	}
 }

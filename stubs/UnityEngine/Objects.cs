@@ -226,6 +226,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
         public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, methodName, (IEnumerator)Engine.CallReturn(this, methodName)); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, null, routine); }

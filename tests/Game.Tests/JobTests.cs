@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Session;
@@ -7,6 +8,13 @@ using static Session;
 public class JobTests
 {
     static GameObject[] Enemies() { return GameObject.FindGameObjectsWithTag("Gangsters"); }
+
+    /// <summary>The enemies' role slots in use: fighting, random walk, hide.</summary>
+    static int[] Slots()
+    {
+        return new[] { "hasFightingGCount", "hasRandomWalkGCount", "hasHideGCount" }
+            .Select(n => (int)typeof(Enemy).GetField(n, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).ToArray();
+    }
 
     [Fact]
     public void MainMenuOpensItsScreensAndExits()
@@ -243,6 +251,12 @@ public class JobTests
         Assert.True(Find("towardto").transform.position.y < stand - 0.5f);
         s.Do("click SquatBtn");
         Assert.Equal(stand, Find("towardto").transform.position.y, 3);
+        // The stick's finger lifted outside its strip still puts the stick away.
+        s.Do("touch 100 100", "move 400 100", "lift", "wait 0.1");
+        Assert.False(Shows("JoystickBg"));
+        float yaw = player.eulerAngles.y;
+        s.Do("send JoystickEvent FingerMoveDisable", "swipe 90 0");
+        Assert.Equal(yaw, player.eulerAngles.y);
     }
 
     [Fact]
@@ -296,6 +310,9 @@ public class JobTests
         Vector3[] points = GameObject.FindGameObjectsWithTag("GangstersPoint").Select(p => p.transform.position).ToArray();
         Assert.Equal(3, Enemies().Length);
         Assert.All(Enemies(), e => Assert.Contains(points, p => Vector3.Distance(p, e.transform.position) < 0.5f));
+        // A hit draws a walking or hiding enemy into the fight, with its role slot.
+        foreach (GameObject e in Enemies()) e.GetComponent<Enemy>().ApplyDamage(false);
+        Assert.Equal(new[] { 3, 0, 0 }, Slots());
         string fight = s.Do("wait 30");
         Assert.True(Player.CurLifeValue < 1100);
         Assert.Contains("_reload", fight);
