@@ -62,9 +62,9 @@ public class CameraController : MonoBehaviour
 			// through the touch branch below.
 			if (Input.touchCount == 0 && Input.GetMouseButton(0))
 			{
-				Vector3 mousePosition = Input.mousePosition - this.lastMousePos;
-				this.cursorVelocity.x = this.cursorVelocity.x + (mousePosition.x * this.cursorSpeed.x) * 0.2f;
-				this.cursorVelocity.y = this.cursorVelocity.y - (mousePosition.y * this.cursorSpeed.y) * 0.2f;
+				Vector3 mouseDelta = Input.mousePosition - this.lastMousePos;
+				this.cursorVelocity.x = this.cursorVelocity.x + (mouseDelta.x * this.cursorSpeed.x) * 0.2f;
+				this.cursorVelocity.y = this.cursorVelocity.y - (mouseDelta.y * this.cursorSpeed.y) * 0.2f;
 			}
 			if (Input.touchCount == 1)
 			{
@@ -115,8 +115,8 @@ public class CameraController : MonoBehaviour
 		this.cursorVelocity.y = Mathf.Lerp(this.cursorVelocity.y, 0f, Time.deltaTime * this.dampening.y);
 		// Extra pull-back from 0 to 1. It is 0 when forward is perpendicular to world x (cos 0 =
 		// 1) and 1 when forward lies along x (cos pi = -1).
-		float single = -0.5f * (Mathf.Cos(3.141593f * Mathf.Abs(Vector3.Dot(base.camera.transform.forward, Vector3.right))) - 1f);
-		this._transform.position = this._transform.rotation * new Vector3(0f, 0f, -this.distance - single) + this.target.position;
+		float pullBack = -0.5f * (Mathf.Cos(3.141593f * Mathf.Abs(Vector3.Dot(base.camera.transform.forward, Vector3.right))) - 1f);
+		this._transform.position = this._transform.rotation * new Vector3(0f, 0f, -this.distance - pullBack) + this.target.position;
 		// Anything written to z zooms for this frame only.
 		this.cursorVelocity.z = 0f;
 		// Stored after use, so the next mouse delta is measured from this frame.

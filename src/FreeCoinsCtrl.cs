@@ -65,7 +65,7 @@ public class FreeCoinsCtrl : MonoBehaviour
 	public void SetLastWatchTime()
 	{
 		// CollingDownTime counts seconds. The time is saved as text so it survives restarts.
-		this.nextWatchDateTime = DateTime.Now.AddSeconds((double)this.CollingDownTime);
+		this.nextWatchDateTime = DateTime.Now.AddSeconds(this.CollingDownTime);
 		PlayerPrefs.SetString(this.CollingDownTag, this.nextWatchDateTime.ToString());
 	}
 

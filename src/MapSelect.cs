@@ -16,23 +16,20 @@ public class MapSelect : MonoBehaviour
 	public bool IsMapUnlocked(int mapid)
 	{
 		// Ids past the end count as locked. A negative id throws.
-		if (mapid >= (int)this.MapIsUnlocked.Length)
+		if (mapid >= this.MapIsUnlocked.Length)
 		{
 			return false;
 		}
-		return (int)this.MapIsUnlocked[mapid] == 1;
+		return this.MapIsUnlocked[mapid] == 1;
 	}
 
 	private void Start()
 	{
-		this.MapIsUnlocked = new int[(int)this.MapLocks.Length];
-		for (int i = 0; i < (int)this.MapIsUnlocked.Length; i++)
+		this.MapIsUnlocked = new int[this.MapLocks.Length];
+		for (int i = 0; i < this.MapIsUnlocked.Length; i++)
 		{
-			string str = "UnlockedMap";
-			int num = i;
 			// Map 0 defaults to unlocked. The others stay locked until 1 is saved.
-			int num1 = PlayerPrefs.GetInt(string.Concat(str, num.ToString()), (i == 0 ? 1 : 0));
-			this.MapIsUnlocked[i] = num1;
+			this.MapIsUnlocked[i] = PlayerPrefs.GetInt("UnlockedMap" + i, (i == 0 ? 1 : 0));
 			this.MapLocks[i].SetActive(!this.IsMapUnlocked(i));
 		}
 	}
@@ -41,8 +38,7 @@ public class MapSelect : MonoBehaviour
 	{
 		// mapid must be below MapLocks.Length.
 		this.MapIsUnlocked[mapid] = 1;
-		object[] objArray = new object[] { "UnlockedMap", mapid };
-		PlayerPrefs.SetInt(string.Concat(objArray), 1);
+		PlayerPrefs.SetInt("UnlockedMap" + mapid, 1);
 		this.MapLocks[mapid].SetActive(false);
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -29,12 +28,12 @@ public class NGUIDrag3D : MonoBehaviour
 		{
 			// A zero scale on an axis disables that rotation. x controls turning about y.
 			delta.Scale(this.dragScale);
-			Vector2 vector2 = (Vector2)this.target.localEulerAngles;
+			Vector2 angles = this.target.localEulerAngles;
 			// Horizontal drag turns about local y, vertical drag about local x. z becomes 0 when
 			// the Vector2 is assigned.
-			vector2.y = vector2.y - delta.x;
-			vector2.x = vector2.x - delta.y;
-			this.target.localEulerAngles = vector2;
+			angles.y = angles.y - delta.x;
+			angles.x = angles.x - delta.y;
+			this.target.localEulerAngles = angles;
 		}
 	}
 
@@ -49,11 +48,9 @@ public class NGUIDrag3D : MonoBehaviour
 		{
 			this.uiWidget = base.GetComponent<UIWidget>();
 		}
-		UIEventListener uIEventListener = UIEventListener.Get(this.uiWidget.gameObject);
-		// Combine appends, so existing listeners on the widget keep firing.
-		uIEventListener.onDrag = (UIEventListener.VectorDelegate)Delegate.Combine(uIEventListener.onDrag, new UIEventListener.VectorDelegate(this.OnWidgetDrag));
-		UIEventListener uIEventListener1 = UIEventListener.Get(this.uiWidget.gameObject);
-		uIEventListener1.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(uIEventListener1.onPress, new UIEventListener.BoolDelegate(this.OnWidgetPress));
+		// += appends, so existing listeners on the widget keep firing.
+		UIEventListener.Get(this.uiWidget.gameObject).onDrag += this.OnWidgetDrag;
+		UIEventListener.Get(this.uiWidget.gameObject).onPress += this.OnWidgetPress;
 	}
 
 	private void Update()

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -43,10 +42,10 @@ public class RiseSDKCtrl : MonoBehaviour
 	{
 		RiseSdk.Instance.Init();
 		// Removing before adding keeps at most one subscription of each handler.
-		RiseSdkListener.OnRewardAdEvent -= new Action<bool, int>(this.RewardEvent);
-		RiseSdkListener.OnRewardAdEvent += new Action<bool, int>(this.RewardEvent);
-		RiseSdkListener.OnPaymentEvent -= new Action<int, int>(this.OnPaymentResult);
-		RiseSdkListener.OnPaymentEvent += new Action<int, int>(this.OnPaymentResult);
+		RiseSdkListener.OnRewardAdEvent -= this.RewardEvent;
+		RiseSdkListener.OnRewardAdEvent += this.RewardEvent;
+		RiseSdkListener.OnPaymentEvent -= this.OnPaymentResult;
+		RiseSdkListener.OnPaymentEvent += this.OnPaymentResult;
 	}
 
 	private void OnPaymentResult(int resultCode, int billId)

@@ -19,10 +19,10 @@ public class ScaleGUI : MonoBehaviour
 		if (component != null)
 		{
 			Rect pixelInset = component.pixelInset;
-			pixelInset.width = (float)Screen.width;
-			pixelInset.height = (float)Screen.height;
-			pixelInset.x = (float)(-Screen.width / 2);
-			pixelInset.y = (float)(-Screen.height / 2);
+			pixelInset.width = Screen.width;
+			pixelInset.height = Screen.height;
+			pixelInset.x = -Screen.width / 2;
+			pixelInset.y = -Screen.height / 2;
 			component.pixelInset = pixelInset;
 		}
 	}
