@@ -52,7 +52,7 @@ public class FreeCoinsCtrl : MonoBehaviour
 			return;
 		}
 		FreeCoinsCtrl.instance = this;
-		RiseSdk.Instance.ShowRewardAd(0);
+		RiseSdk.Instance.ShowRewardAd(RiseSDKCtrl.FReward_Coins);
 	}
 
 	public void FreeSuccess()

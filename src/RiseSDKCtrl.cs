@@ -78,42 +78,42 @@ public class RiseSDKCtrl : MonoBehaviour
 	{
 		// Revive is broadcast on both success and failure, so the waiting screen hears back either
 		// way.
-		if (rewardId == 1)
+		if (rewardId == FReward_Revive)
 		{
 			Messenger<bool>.Broadcast("ReviveVideoBack", success);
 		}
 		if (success)
 		{
-			// Ids match the FReward constants. Rewards 2 to 4 unlock maps 1 to 3.
+			// Rewards 2 to 4 unlock maps 1 to 3.
 			switch (rewardId)
 			{
-				case 0:
+				case FReward_Coins:
 				{
 					// FreeCoinsCtrl.instance must already be set when the reward returns.
 					FreeCoinsCtrl.instance.FreeSuccess();
 					return;
 				}
-				case 1:
+				case FReward_Revive:
 				{
 					return;
 				}
-				case 2:
+				case FReward_UnlockMap1:
 				{
 					// UIMapSelect._instance must exist when the reward arrives.
 					UIMapSelect._instance.mapsel.UnlockMap(1);
 					return;
 				}
-				case 3:
+				case FReward_UnlockMap2:
 				{
 					UIMapSelect._instance.mapsel.UnlockMap(2);
 					return;
 				}
-				case 4:
+				case FReward_UnlockMap3:
 				{
 					UIMapSelect._instance.mapsel.UnlockMap(3);
 					return;
 				}
-				case 5:
+				case FReward_UnlockGun:
 				{
 					Messenger<int>.Broadcast("UnlockGun", 0);
 					return;

@@ -36,7 +36,7 @@ public class ShowRevive : MonoBehaviour {
 	public void VideoBtnOnClick(){
 		IsShowVideo = true;
 
-		RiseSdk.Instance.ShowRewardAd(1);
+		RiseSdk.Instance.ShowRewardAd(RiseSDKCtrl.FReward_Revive);
 	}
 
 	public void ReviveVideoBack(bool b)

@@ -206,7 +206,7 @@ public class UIWeaponStore : MonoBehaviour
         {
             if (selectWeapon == 0)
             {
-                RiseSdk.Instance.ShowRewardAd(5);
+                RiseSdk.Instance.ShowRewardAd(RiseSDKCtrl.FReward_UnlockGun);
             }
             else if (Data.GouMai("1", Data.QiangJiage[selectWeapon])!=0)
             {
