@@ -169,7 +169,7 @@ public class Enemy : MonoBehaviour
     /// <summary>
     /// 根据移动类型设置射击间隔等属性
     /// </summary>
-    void setGunProperty2()
+    void setGunProperty()
     {
         if (gunType == EnemyWeaponType.AK47)
         {
@@ -265,7 +265,7 @@ public class Enemy : MonoBehaviour
         // Example: defense 0.29 gives (int)13.79 = 13 coins; the 0.2 floor gives 20.
         rewardCoins = (int)(4.0f / defense);//获得的金币数
 
-        setGunProperty2();
+        setGunProperty();
     }
 
     /// <summary>
@@ -566,7 +566,7 @@ public class Enemy : MonoBehaviour
                     starTime = Time.time;
                     TIMELONG = Random.Range(5.1f, 10.1f);
                 }
-                setGunProperty2();
+                setGunProperty();
                 break;
             default:
                 man.Stop();
@@ -582,7 +582,7 @@ public class Enemy : MonoBehaviour
                     gFighting = FightType.None;
                     starTime = 0;
                 }
-                setGunProperty2();
+                setGunProperty();
                 break;
         }
         TowardPlayerQuick();
@@ -725,7 +725,7 @@ public class Enemy : MonoBehaviour
                 if (gDie == DieType.None)
                 {
                     gDie = (DieType)(Random.Range(1, 6));
-                    PlayDie2();
+                    PlayDie();
                 }
                 break;
         }
@@ -804,7 +804,7 @@ public class Enemy : MonoBehaviour
         }
     }
     
-    void PlayDie2()
+    void PlayDie()
     {
         if (prePlayAnimName.Equals(string.Empty + gDie))
         {

@@ -309,7 +309,7 @@ public class GameController : MonoBehaviour {
         EnemyManager.instance.CreateEnemy();
 
         UIGameIn.instance.TimeCount = 0;
-        UIGameIn.instance.i = true;
+        UIGameIn.instance.canTimeOut = true;
         //排行榜清空
         Enemy.Datas = new int[10];
         Enemy.MinEnemy = 0;

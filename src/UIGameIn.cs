@@ -74,7 +74,7 @@ public class UIGameIn : MonoBehaviour
 	{
 		ReviveUI.Show ();
 	}
-	public bool i = true;
+	public bool canTimeOut = true;
 
 	//复活开始
 	public void ReviveVideoBack (bool b)
@@ -170,9 +170,9 @@ public class UIGameIn : MonoBehaviour
 			if (TimeCount > 0) {
 				UseTimeToOverGame ();
 			}
-		} else if (TimeCount > Data.RenWuXianShi && !UIMenuBase._instance.SelectLevelUI.activeSelf && i) {
+		} else if (TimeCount > Data.RenWuXianShi && !UIMenuBase._instance.SelectLevelUI.activeSelf && canTimeOut) {
 			Messenger<bool>.Broadcast ("showGameOver", false);
-			i = false;
+			canTimeOut = false;
 		}
 
 		if (Data.YouxiZhuangTai != Data.GState.GAME_PLAY)
@@ -576,7 +576,7 @@ public class UIGameIn : MonoBehaviour
 	IEnumerator ShowGameTime ()
 	{
 		int time = 0;
-		float i = 10;
+		float nextBeep = 10;
 		while (true) {
 			// Elapsed seconds are truncated. TimeCount feeds the game-over checks in Update.
 			time = (int)(Time.time - playGameTime);
@@ -584,10 +584,10 @@ public class UIGameIn : MonoBehaviour
 			if (Data.MoShi == Data.Mode.Level && UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times > 0) {	//倒计时显示
 				CountDown = (int)(UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times);
 				int CountDownTime = CountDown - time;
-				// i starts at 10 and drops by one after each beep, so each of the last ten seconds
-				// beeps once. For example, with Times = 60, the first beep comes at time = 50.
-				if (CountDownTime <= 10 && CountDownTime == i && CountDownTime >= 0) {
-					i--;
+				// nextBeep starts at 10 and drops by one after each beep, so each of the last ten
+				// seconds beeps once. For example, with Times = 60, the first beep comes at time = 50.
+				if (CountDownTime <= 10 && CountDownTime == nextBeep && CountDownTime >= 0) {
+					nextBeep--;
 					AudioManager.instance.TimeDownAudio ();
 				}
 				// Shows minutes and seconds of the time left. For example, 125 seconds shows as
@@ -609,11 +609,11 @@ public class UIGameIn : MonoBehaviour
 		if (UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times == 0) {
 			return;
 		} else if (UIMenuBase._instance.gameLevelDates [UIMenuBase.CurrentSelectLevel - 1].Times <= TimeCount) {
-			// The i flag makes sure showGameOver is broadcast only once. Update's time-limit
-			// branch clears the same flag, so whichever fires first wins.
-			if (i) {
+			// The canTimeOut flag makes sure showGameOver is broadcast only once. Update's
+			// time-limit branch clears the same flag, so whichever fires first wins.
+			if (canTimeOut) {
 				Messenger<bool>.Broadcast ("showGameOver", false);
-				i = false;
+				canTimeOut = false;
 			}
 		}
 	}

@@ -114,12 +114,12 @@ public class UIGameOver : MonoBehaviour
 
                 // CurrentLevel holds the highest unlocked level minus one. Example: stored 4 means
                 // levels 1 to 5 are open. Clearing level 5 (5 >= 5) stores 5, which opens level 6.
-                int tempI = PlayerPrefs.GetInt("CurrentLevel", 0) + 1;
+                int unlockedLevel = PlayerPrefs.GetInt("CurrentLevel", 0) + 1;
 
                 // Replaying a level below the unlock edge leaves progress unchanged.
-                if (UIMenuBase.CurrentSelectLevel >= tempI)
+                if (UIMenuBase.CurrentSelectLevel >= unlockedLevel)
                 {
-                    PlayerPrefs.SetInt("CurrentLevel", tempI);
+                    PlayerPrefs.SetInt("CurrentLevel", unlockedLevel);
                 }
             }
         }

@@ -65,19 +65,17 @@ public class UIWeaponStore : MonoBehaviour
 
         for (int i = 0; i < WeaponObjects.Length; i++)
         {
-            int id = i;
-
-            if (id >= 11)
+            if (i >= 11)
             {
                 GunBulletTexts[i].gameObject.SetActive(false);
                 WeaponLocks[i].SetActive(false);
                 continue;
             }
 
-            if (Data.YiYouQiang[id])
+            if (Data.YiYouQiang[i])
             {
                 GunBulletTexts[i].gameObject.SetActive(true);
-                GunBulletTexts[i].text = string.Empty + Data.DanHeShangXian[id] + "/X";
+                GunBulletTexts[i].text = string.Empty + Data.DanHeShangXian[i] + "/X";
                 WeaponLocks[i].SetActive(false);
             }
             else
