@@ -1,4 +1,3 @@
-using System.CodeDom;
 using UnityEngine;
 using System.Collections;
 
@@ -925,9 +924,8 @@ public class Enemy : MonoBehaviour
                     pos.x += Random.Range(-2.4f, -1.2f);
                 }
 
-                Transform lineEffect =
-                    Instantiate(GameController.instance.LineEffectTran, fireEffect.transform.position,
-                        Quaternion.LookRotation(-fireEffect.transform.position + pos)) as Transform;
+                Instantiate(GameController.instance.LineEffectTran, fireEffect.transform.position,
+                    Quaternion.LookRotation(-fireEffect.transform.position + pos));
             }
 
             bulletsPerClip--;
